@@ -44,7 +44,7 @@ namespace AI.StateSystem
         {
             _currentState.OnStateUpdate(_entity);
 
-            _currentState.ProcessTransitions(_entity);
+            _currentState.ProcessTransitions(_entity, TransitionActivate);
         }
 
         void TransitionActivate(Transition transition)

@@ -72,16 +72,16 @@ namespace AI.StateSystem
         }
 
         /// <summary>
-        /// The bool result of each check is discarded; a processed transition has to act on its own
-        /// to switch state.
+        /// Calls transitionActivate with the first transition whose check is true, then stops.
         /// </summary>
-        public void ProcessTransitions(UnityEngine.Object entity)
+        public void ProcessTransitions(UnityEngine.Object entity, TransitionHandler transitionActivate)
         {
             foreach (ProcessedTransition processedTransition in _processedTransitions)
             {
-                if (processedTransition != null)
+                if (processedTransition != null && processedTransition.CheckCondition(entity))
                 {
-                    processedTransition.CheckCondition(entity);
+                    transitionActivate(processedTransition);
+                    return;
                 }
             }
         }

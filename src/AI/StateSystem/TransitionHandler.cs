@@ -1,0 +1,7 @@
+namespace AI.StateSystem
+{
+    /// <summary>
+    /// Called with a transition that wants to switch its state machine to its destination.
+    /// </summary>
+    public delegate void TransitionHandler(Transition transition);
+}

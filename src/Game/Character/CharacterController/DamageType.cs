@@ -1,0 +1,11 @@
+namespace Game.Character.CharacterController
+{
+    public enum DamageType
+    {
+        Default,
+        Bullet,
+        Explosion,
+        Collision,
+        Melee
+    }
+}

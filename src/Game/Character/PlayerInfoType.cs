@@ -1,0 +1,9 @@
+namespace Game.Character
+{
+    public enum PlayerInfoType
+    {
+        Money,
+        Gems,
+        UpgradePoints
+    }
+}

@@ -1,0 +1,9 @@
+namespace Game.Character.Stats
+{
+    public enum PanelsList
+    {
+        Player,
+        Pet,
+        Vehicle
+    }
+}

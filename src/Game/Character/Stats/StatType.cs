@@ -1,0 +1,10 @@
+namespace Game.Character.Stats
+{
+    public enum StatType
+    {
+        Health,
+        Armor,
+        Damage,
+        Speed
+    }
+}

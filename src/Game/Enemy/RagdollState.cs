@@ -1,0 +1,9 @@
+namespace Game.Enemy
+{
+    public enum RagdollState
+    {
+        Animated,
+        Ragdolled,
+        BlendToAnim
+    }
+}

@@ -1,0 +1,10 @@
+namespace Game.Items
+{
+    public enum SkinSlot
+    {
+        Head,
+        Face,
+        Body,
+        Legs
+    }
+}

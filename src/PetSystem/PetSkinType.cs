@@ -1,0 +1,9 @@
+namespace PetSystem
+{
+    public enum PetSkinType
+    {
+        Hat,
+        Glasses,
+        Collar
+    }
+}

@@ -1,0 +1,4 @@
+namespace PetSystem
+{
+    public delegate void SkinContainerHandler(ISkinCotainer skinCotainer);
+}

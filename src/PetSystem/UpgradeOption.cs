@@ -1,0 +1,14 @@
+namespace PetSystem
+{
+    public enum UpgradeOption
+    {
+        None,
+        PetHealth,
+        PetHealthRegeneration,
+        PetAttackDamage,
+        PetAttackSpeed,
+        PetBulletsDefence,
+        PetEnergyDefence,
+        PetExplosionsDefence
+    }
+}
