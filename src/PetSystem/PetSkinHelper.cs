@@ -5,7 +5,8 @@ namespace PetSystem
 {
     /// <summary>
     /// Shows the skins a pet model wears: each direct child named after a worn skin is active and
-    /// every other child is hidden. While enabled it wears PetSkinManager.ActiveSkins.
+    /// each child named after another skin (PetSkinManager.AllSkins, or one it wore) is hidden; other children,
+    /// such as a ragdoll's bones, are left alone. While enabled it wears PetSkinManager.ActiveSkins.
     /// </summary>
     public class PetSkinHelper : MonoBehaviour
     {
@@ -39,25 +40,36 @@ namespace PetSystem
         {
             // Copied first, since skins may be this helper's own list.
             List<Skin> newSkins = new List<Skin>(skins);
+            List<Skin> oldSkins = new List<Skin>(wornSkins);
             wornSkins.Clear();
             wornSkins.AddRange(newSkins);
 
             for (int i = 0; i < transform.childCount; i++)
             {
                 Transform child = transform.GetChild(i);
-                bool worn = false;
 
-                foreach (Skin skin in wornSkins)
+                if (IsNamedIn(wornSkins, child.name))
                 {
-                    if (skin.name == child.name)
-                    {
-                        worn = true;
-                        break;
-                    }
+                    child.gameObject.SetActive(true);
                 }
-
-                child.gameObject.SetActive(worn);
+                else if (IsNamedIn(PetSkinManager.AllSkins, child.name) || IsNamedIn(oldSkins, child.name))
+                {
+                    child.gameObject.SetActive(false);
+                }
             }
+        }
+
+        private static bool IsNamedIn(IList<Skin> skins, string name)
+        {
+            foreach (Skin skin in skins)
+            {
+                if (skin.name == name)
+                {
+                    return true;
+                }
+            }
+
+            return false;
         }
     }
 }
