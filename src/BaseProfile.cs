@@ -1,9 +1,8 @@
-using System;
 using UnityEngine;
 
 /// <summary>
-/// Saves the player's values through PlayerPrefs and reads them back. Supports int, float, bool
-/// (kept as an int 0 or 1) and string.
+/// Saves the player's values through PlayerPrefs and reads them back. Supports int and bool (kept
+/// as an int 0 or 1).
 /// </summary>
 public static class BaseProfile
 {
@@ -11,17 +10,7 @@ public static class BaseProfile
     {
         object boxed = value;
 
-        if (typeof(T) == typeof(int))
-            PlayerPrefs.SetInt(key, (int)boxed);
-        else if (typeof(T) == typeof(float))
-            PlayerPrefs.SetFloat(key, (float)boxed);
-        else if (typeof(T) == typeof(bool))
-            PlayerPrefs.SetInt(key, (bool)boxed ? 1 : 0);
-        else if (typeof(T) == typeof(string))
-            PlayerPrefs.SetString(key, (string)boxed);
-        else
-            throw new NotSupportedException("BaseProfile cannot store " + typeof(T).Name);
-
+        PlayerPrefs.SetInt(key, boxed is bool ? ((bool)boxed ? 1 : 0) : (int)boxed);
         PlayerPrefs.Save();
     }
 
@@ -31,20 +20,11 @@ public static class BaseProfile
     public static T ResolveValue<T>(string key, T defaultValue)
     {
         object fallback = defaultValue;
-        object value;
 
-        if (typeof(T) == typeof(int))
-            value = PlayerPrefs.GetInt(key, (int)fallback);
-        else if (typeof(T) == typeof(float))
-            value = PlayerPrefs.GetFloat(key, (float)fallback);
-        else if (typeof(T) == typeof(bool))
-            value = PlayerPrefs.GetInt(key, (bool)fallback ? 1 : 0) != 0;
-        else if (typeof(T) == typeof(string))
-            value = PlayerPrefs.GetString(key, (string)fallback);
-        else
-            throw new NotSupportedException("BaseProfile cannot read " + typeof(T).Name);
+        if (fallback is bool)
+            return (T)(object)(PlayerPrefs.GetInt(key, (bool)fallback ? 1 : 0) != 0);
 
-        return (T)value;
+        return (T)(object)PlayerPrefs.GetInt(key, (int)fallback);
     }
 
     public static void ClearValue(string key)

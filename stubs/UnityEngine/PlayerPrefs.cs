@@ -5,7 +5,7 @@ namespace UnityEngine
 {
     public static class PlayerPrefs
     {
-        private static readonly Dictionary<string, object> values = new Dictionary<string, object>();
+        private static readonly Dictionary<string, int> values = new Dictionary<string, int>();
 
         public static void SetInt(string key, int value)
         {
@@ -14,30 +14,8 @@ namespace UnityEngine
 
         public static int GetInt(string key, int defaultValue)
         {
-            object value;
-            return values.TryGetValue(key, out value) && value is int ? (int)value : defaultValue;
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            values[key] = value;
-        }
-
-        public static float GetFloat(string key, float defaultValue)
-        {
-            object value;
-            return values.TryGetValue(key, out value) && value is float ? (float)value : defaultValue;
-        }
-
-        public static void SetString(string key, string value)
-        {
-            values[key] = value;
-        }
-
-        public static string GetString(string key, string defaultValue)
-        {
-            object value;
-            return values.TryGetValue(key, out value) && value is string ? (string)value : defaultValue;
+            int value;
+            return values.TryGetValue(key, out value) ? value : defaultValue;
         }
 
         public static bool HasKey(string key)
