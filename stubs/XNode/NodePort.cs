@@ -23,8 +23,6 @@ namespace XNode
 
         public bool IsConnected { get { return connections.Count > 0; } }
 
-        public int ConnectionCount { get { return connections.Count; } }
-
         public NodePort GetConnection(int i)
         {
             return connections[i];
