@@ -144,7 +144,7 @@ public class GameItemPack : GameItem
                 }
             }
 
-            if(bought == true)
+            if(bought == true && gameItem.ShopVariables.gemPrice == ShopVariables.gemPrice)
                 ShopVariables.price -= gameItem.ShopVariables.price;
         }
     }

@@ -143,6 +143,7 @@ public class Ragdoll : MonoBehaviour
         }
 
         gameObject.SetActive(false);
+        WakeUpCoroutine = null;
         Model.gameObject.SetActive(true);
 
         ReplaceStatus = false;

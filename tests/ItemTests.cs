@@ -90,6 +90,7 @@ public class ItemTests : SceneTest
         Assert.True(ShopManager.Instance.Buy(nested, true));
         Assert.Equal(0, Value(PlayerInfoType.Gems));
         Assert.Equal(60, Value(PlayerInfoType.Money));
+        Assert.Equal(100, pack.ShopVariables.price);
     }
 
     [Fact]

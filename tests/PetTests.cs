@@ -58,7 +58,7 @@ public class PetTests : SceneTest
         Assert.Equal(new[] { 200f, 5f }, got);
 
         PetStatsUpgreder.ClearStats();
-        Assert.False(PlayerPrefs.HasKey("PetHealth"));
+        Assert.Equal(-1, PlayerPrefs.GetInt("PetHealth", -1));
         upgreder.UpdateAllStats();
         Assert.Equal(0, PetStatsUpgreder.GetLevel(H));
         Assert.Equal(100f, stats.HP);

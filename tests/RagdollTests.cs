@@ -130,7 +130,7 @@ public class RagdollTests : SceneTest
         cam.transform.position = new Vector3(2, 1, -10);
         cam.transform.rotation = away;
         Load(cam);
-        h.Raplace(DamageType.Collision, false);
+        h.Raplace(DamageType.Collision);
         var r = h.CurrentRagdoll;
         h.StartDestroyed(1);
         EngineLoop.Run(0.9f);
@@ -141,6 +141,13 @@ public class RagdollTests : SceneTest
         EngineLoop.Frame();
         Assert.Null(h.CurrentRagdoll);
         Assert.False(r.gameObject.activeSelf || h.gameObject.activeSelf);
+
+        // Pooled again mid wake-up: the new timer still runs.
+        h.gameObject.SetActive(true);
+        h.Raplace(DamageType.Collision, true, 0.4f);
+        Assert.Same(r, h.CurrentRagdoll);
+        EngineLoop.Run(0.5f);
+        Assert.True(r.GetComponent<Animator>().enabled);
     }
 
     [Fact]

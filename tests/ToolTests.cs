@@ -111,6 +111,7 @@ public class ToolTests : SceneTest
         var go = Obj("E");
         Assert.Null(((GameObject)null).MyGetComponent<Image>());
         Assert.Null(go.MyGetComponent<Image>());
+        Assert.Same(go.AddComponent<Image>(), go.MyGetComponent<Image>());
 
         var kids = new[] { Obj("a", go), Obj("b", go) };
         go.transform.DestroyChildrens();

@@ -18,11 +18,6 @@ namespace UnityEngine
             return values.TryGetValue(key, out value) ? value : defaultValue;
         }
 
-        public static bool HasKey(string key)
-        {
-            return values.ContainsKey(key);
-        }
-
         public static void DeleteKey(string key)
         {
             values.Remove(key);
