@@ -29,19 +29,19 @@ public class RagdollCreater : MonoBehaviour
 
             Debug.Log("ConnectCapsule " + rel);
 
-            // Picks the axis with the largest positive offset as the capsule direction; radius is
+            // Picks the axis with the largest offset either way as the capsule direction; radius is
             // 20% of length, e.g. height 0.5 gives radius 0.1, centred halfway along.
-            var max = Mathf.Max(rel.x, rel.y, rel.z);
+            var max = Mathf.Max(Mathf.Abs(rel.x), Mathf.Abs(rel.y), Mathf.Abs(rel.z));
 
             for (int i = 0; i < 3; i++)
             {
-                if (max == rel[i])
+                if (max == Mathf.Abs(rel[i]))
                 {
                     capsule.direction = i;
-                    capsule.height = rel[i];
+                    capsule.height = max;
                     capsule.radius = capsule.height * radiusCoefficient;
                     Vector3 center = new Vector3();
-                    center[i] = capsule.height / 2;
+                    center[i] = rel[i] / 2;
                     capsule.center = center;
 
                     break;

@@ -99,6 +99,11 @@ public class PetTests : SceneTest
 
         e.SwitchButton();
         Assert.Equal(new[] { false, true, false }, bg.Select(b => b.activeSelf));
+
+        e.stat = UpgradeOption.PetAttackDamage;
+        UnityEngine.Object.DestroyImmediate(ui);
+        PlayerInfoManager.UpgradePoints = 2;
+        Assert.Equal(0.3f, e.ButtonImage.color.a);
     }
 
     [Fact]
@@ -159,10 +164,6 @@ public class PetTests : SceneTest
     [Fact]
     public void SkinsEquipUnequipAndDressModels()
     {
-        // Active list and defaults are static; AllSkins only grows.
-        PetSkinManager.Clear();
-        var defaults = typeof(PetSkinManager).GetField("defaultSkins", BindingFlags.NonPublic | BindingFlags.Static);
-        ((IDictionary)defaults.GetValue(null)).Clear();
         Skin hatA = S(PetSkinType.Hat, "HatA"), hatB = S(PetSkinType.Hat, "HatB");
         Skin glasses = S(PetSkinType.Glasses, "Glasses"), hat0 = S(PetSkinType.Hat, "Hat0");
         var shop = Obj("Shop");
@@ -193,6 +194,16 @@ public class PetTests : SceneTest
         var rag = Model("Ragdoll");
         Add<Ragdoll>(rag, "skinHelper", rag.GetComponent<PetSkinHelper>()).SetSkin(pet.GetComponent<PetSkinHelper>());
         Shows(rag, "Hat0", "Bone");
+
+        // A reloaded scene's manager keeps nothing of the old one.
+        var defs2 = Obj("Defaults2");
+        var hat1 = S(PetSkinType.Hat, "Hat1");
+        Add<PetSkinContainer>(Obj("D", defs2), "skins", new[] { hat1 });
+        var mgr2 = Obj("Manager2");
+        Add<PetSkinManager>(mgr2, "skinContainers", new[] { defs2.transform }, "defaultSkinContainer", new[] { defs2.transform });
+        Load(defs2, mgr2);
+        Assert.Equal(new[] { hat1 }, PetSkinManager.ActiveSkins);
+        Assert.Equal(new[] { hat1 }, PetSkinManager.AllSkins);
     }
 
     [Fact]

@@ -85,6 +85,22 @@ public class PlacementTests : SceneTest
     }
 
     [Fact]
+    public void LaterWaitedPlaceSeats()
+    {
+        var car = Obj("car");
+        var p1 = Place<VehiclePlace>(car, out _);
+        var p2 = Place<VehiclePlace>(car, out _);
+        var a = Add<PlaceGuest>(Obj("a", car));
+        Load(car);
+        Assert.True(a.ArrivePlace(p1));
+        EngineLoop.Run(0.25f);
+        Assert.True(a.ArrivePlace(p2));
+        EngineLoop.Run(0.6f);
+        Assert.Same(a, p2.Guest);
+        Assert.Null(p1.Guest);
+    }
+
+    [Fact]
     public void Metarings()
     {
         var go = Obj("car");

@@ -27,7 +27,7 @@ public class StateSystemTests : SceneTest
 
     public class Hit : EventTransition<Npc>
     {
-        public void Fire() { TransitionActivate(); }
+        public void Fire(Npc e) { TransitionActivate(e); }
         protected override void Subscribe(Npc e) { Note("sub", e); }
         protected override void Unsubscribe(Npc e) { Note("unsub", e); }
     }
@@ -79,13 +79,30 @@ public class StateSystemTests : SceneTest
         var sm = Build();
         Assert.Equal(new[] { "sub npc", "sub npc", "enter A npc", "update A npc", "check npc" }, Log);
         Log.Clear();
-        hit.Fire();
+        hit.Fire(npc);
         Assert.Equal(new[] { "exit A npc", "unsub npc", "unsub npc", "enter B npc" }, Log);
         Assert.Same(b, sm.CurrentState);
         Log.Clear();
-        hit.Fire();
+        hit.Fire(npc);
         EngineLoop.Frame();
         Assert.Equal(new[] { "update B npc" }, Log);
+    }
+
+    [Fact]
+    public void SharedMachineMovesOnlyRaisingEntityAndForgetsDestroyed()
+    {
+        var sm = Build();
+        var go = Obj("npc2");
+        var other = Add<StateMachineBehaviour>(go, "_entity", Add<Npc>(go), "_stateMachine", sm.StateMachine);
+        Load(go);
+        EngineLoop.Frame();
+        hit.Fire(other.Entity as Npc);
+        Assert.Same(a, sm.CurrentState);
+        Assert.Same(b, other.CurrentState);
+        Object.DestroyImmediate(sm.gameObject);
+        Log.Clear();
+        hit.Fire(npc);
+        Assert.Empty(Log);
     }
 
     [Fact]

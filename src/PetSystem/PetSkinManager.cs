@@ -15,8 +15,8 @@ namespace PetSystem
         #region params
 
         /// <summary>
-        /// Static, so the lists persist across instances and scene loads; Init appends to them
-        /// without clearing.
+        /// Static, so the lists are shared by every instance; Init refills them from its own
+        /// containers.
         /// </summary>
         static List<Skin> _skins = new List<Skin>();
         static List<Skin> _activeSkins = new List<Skin>();
@@ -65,6 +65,10 @@ namespace PetSystem
         private void Init()
         {
             ISkinCotainer[] skinCotainers;
+
+            _skins.Clear();
+            _activeSkins.Clear();
+            defaultSkins.Clear();
 
             foreach (var skinContainerParent in skinContainers)
             {

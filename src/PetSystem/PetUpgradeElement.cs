@@ -64,5 +64,10 @@ namespace PetSystem
             // Refreshed every time the element is shown.
             UpdateButtonImage();
         }
+
+        private void OnDestroy()
+        {
+            PlayerInfoManager.Instance.RemoveOnValueChangedEvent(PlayerInfoType.UpgradePoints, OnUpgradePointsChangeHandler);
+        }
     }
 }

@@ -1,36 +1,38 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace AI.StateSystem
 {
     /// <summary>
     /// Base for transitions that fire on an event instead of being polled each frame; listeners
-    /// added here are called with this transition.
+    /// added here with an entity are called with this transition when that entity raises it.
     /// </summary>
     public abstract class EventTransition : Transition
     {
-        private event TransitionHandler TransitionActivateEvents;
+        private List<KeyValuePair<UnityEngine.Object, TransitionHandler>> TransitionActivateEvents = new List<KeyValuePair<UnityEngine.Object, TransitionHandler>>();
 
         internal void Subscribe(UnityEngine.Object entity, TransitionHandler transitionActivate)
         {
-            this.TransitionActivateEvents += transitionActivate;
+            this.TransitionActivateEvents.Add(new KeyValuePair<UnityEngine.Object, TransitionHandler>(entity, transitionActivate));
             this.Subscribe(entity);
         }
 
         internal void Unsubscribe(UnityEngine.Object entity, TransitionHandler transitionActivate)
         {
-            this.TransitionActivateEvents -= transitionActivate;
+            this.TransitionActivateEvents.Remove(new KeyValuePair<UnityEngine.Object, TransitionHandler>(entity, transitionActivate));
             this.Unsubscribe(entity);
         }
 
-        protected void TransitionActivate()
+        protected void TransitionActivate(UnityEngine.Object entity)
         {
-            // Copied to a local so the null check and the call see the same delegate list.
-            TransitionHandler evtHandler = this.TransitionActivateEvents;
-
-            if (evtHandler != null)
+            // Copied so listeners that unsubscribe during the call don't change the list being walked.
+            foreach (var listener in this.TransitionActivateEvents.ToArray())
             {
-                evtHandler(this);
+                if (listener.Key == entity)
+                {
+                    listener.Value(this);
+                }
             }
         }
 

@@ -67,5 +67,14 @@ namespace AI.StateSystem
                 _currentState.OnStateEnter(_entity);
             }
         }
+
+        // Leaves the shared transition assets, so they keep no destroyed behaviour.
+        void OnDestroy()
+        {
+            if (_currentState != null)
+            {
+                _currentState.UnsubscribeTransitions(_entity, TransitionActivate);
+            }
+        }
     }
 }

@@ -57,5 +57,12 @@ namespace Game.Character
             valueChangedHandlers.TryGetValue(type, out current);
             valueChangedHandlers[type] = current + handler;
         }
+
+        public void RemoveOnValueChangedEvent(PlayerInfoType type, ValueChangedHandler handler)
+        {
+            ValueChangedHandler current;
+            if (valueChangedHandlers.TryGetValue(type, out current))
+                valueChangedHandlers[type] = current - handler;
+        }
     }
 }

@@ -35,13 +35,12 @@ namespace PlacementSystem.Instances
             {
                 if (!place.IsValidating)
                     Validate(place);
-                // Only one wait runs at a time. When the waited place validates, it seats the
-                // guest at the current DesiredPlace.
-                if (WaitValidatePlaceCoroutine == null)
-                {
-                    WaitValidatePlaceEnumarator = WaitValidatePlaceFunction(place);
-                    WaitValidatePlaceCoroutine = StartCoroutine(WaitValidatePlaceEnumarator);
-                }
+                // Only one wait runs at a time: a new request replaces the wait for the old place.
+                // When the waited place validates, it seats the guest at the current DesiredPlace.
+                if (WaitValidatePlaceCoroutine != null)
+                    StopCoroutine(WaitValidatePlaceCoroutine);
+                WaitValidatePlaceEnumarator = WaitValidatePlaceFunction(place);
+                WaitValidatePlaceCoroutine = StartCoroutine(WaitValidatePlaceEnumarator);
                 return true;
             }
         }
